@@ -1,4 +1,3 @@
-using TorqueFinder.Tools;
 using Xamarin.Forms;
 
 namespace TorqueFinder
