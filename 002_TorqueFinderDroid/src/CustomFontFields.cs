@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using TorqueFinder;
 using TorqueFinder.Droid;
-using UXCam;
-using UXCam.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.Graphics;
@@ -12,15 +10,14 @@ using ButtonRenderer = Xamarin.Forms.Platform.Android.ButtonRenderer;
 using Android.Widget;
 
 [assembly: ExportRenderer(typeof(TorqueFinder.Label), typeof(CustomFontLabel_Droid))]
-[assembly: ExportRenderer(typeof(Drawer_Droid), typeof(CustomFontDrawer_Droid))]
-[assembly: ExportRenderer(typeof(WarrantyButton_Android), typeof(IconButton_Droid))]
+[assembly: ExportRenderer(typeof(IconButton), typeof(IconButton_Droid))]
 [assembly: ExportRenderer(typeof(IconLabel), typeof(IconLabel_Droid))]
-[assembly: ExportRenderer(typeof(SlidingLabel_Android), typeof(ContactSlidingLabelRenderer))]
-[assembly: ExportRenderer(typeof(SlidingBox_Android), typeof(ContactSlidingBoxRenderer))]
+[assembly: ExportRenderer(typeof(ContactSlidingLabel), typeof(ContactSlidingLabelRenderer))]
+[assembly: ExportRenderer(typeof(ContactSlidingBox), typeof(ContactSlidingBoxRenderer))]
 [assembly: ExportRenderer(typeof(Label_Regular), typeof(CustomFontLabel_Regular_Droid))]
 [assembly: ExportRenderer(typeof(Label_Black), typeof(CustomFontLabel_Black_Droid))]
-[assembly: ExportRenderer(typeof(MenuIconButton_Android), typeof(MenuIconButton_Droid))]
-[assembly: ExportRenderer(typeof(SearchBar_Android), typeof(SearchBar_Droid))]
+[assembly: ExportRenderer(typeof(MenuIconButton), typeof(MenuIconButton_Droid))]
+[assembly: ExportRenderer(typeof(SearchBar), typeof(SearchBar_Droid))]
 
 namespace TorqueFinder.Droid
 {

@@ -5,7 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using ListView = Xamarin.Forms.ListView;
 
-[assembly: ExportRenderer(typeof(CustomScrollView), typeof(CustomScrollViewRenderer))]
+[assembly: ExportRenderer(typeof(ScrollView), typeof(CustomScrollViewRenderer))]
 namespace TorqueFinder.Droid
 {
     /// <summary>

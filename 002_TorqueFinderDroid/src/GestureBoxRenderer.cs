@@ -4,7 +4,7 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 using TorqueFinder.Droid;
 
-[assembly: ExportRenderer(typeof(GestureBox_Android), typeof(GestureBoxRenderer))]
+[assembly: ExportRenderer(typeof(TorqueFinder.GestureBox), typeof(GestureBoxRenderer))]
 namespace TorqueFinder.Droid
 {
     /// <summary>
