@@ -230,7 +230,8 @@ namespace TorqueFinder
             Exception e = null;
             var isSuccessful = false;
             var httpClientHandler = new HttpClientHandler();
-            var uri = new Uri("https://www.torqueservice.example/api/");
+            // TORQUE_API_URL, when set, points the sync at another address (as a local service).
+            var uri = new Uri(Environment.GetEnvironmentVariable("TORQUE_API_URL") ?? "https://www.torqueservice.example/api/");
 
             // Without a network connection no sync is tried, and the app keeps using the existing
             // local data.

@@ -34,7 +34,8 @@ namespace Android.Device
         /// </summary>
         public AndroidDevice(string storage)
         {
-            Directory.CreateDirectory(storage);
+            // .NET on Linux puts Personal and MyDocuments at $HOME/Documents, and only once it exists.
+            Directory.CreateDirectory(Path.Combine(storage, "Documents"));
             Environment.SetEnvironmentVariable("HOME", Path.GetFullPath(storage));
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US");
             Current = this;
@@ -257,6 +258,15 @@ namespace Android.Device
             return p.X >= 0 && p.X < Width && p.Y >= 0 && p.Y < Height;
         }
 
+        /// <summary>
+        /// The nearest point on the screen: a view scrolled out of it is covered where its scroll
+        /// view is.
+        /// </summary>
+        static Point Clamp(Point p)
+        {
+            return new Point(Math.Min(Math.Max(p.X, 0), Width - 1), Math.Min(Math.Max(p.Y, 0), Height - 1));
+        }
+
         static bool Opaque(VisualElement element)
         {
             var color = element is BoxView box && box.Color != Color.Default ? box.Color : element.BackgroundColor;
@@ -325,7 +335,7 @@ namespace Android.Device
                     texts.AddRange(Spans(label, node.Rect).Select(s => (s.Point, s.Span.Text, node.Order)));
             }
             var screen = texts.Where(t => (nodes[t.Order].InScroll || OnScreen(t.Point))
-                    && !nodes.Skip(t.Order + 1).Any(n => n.Shown && Opaque(n.Element) && n.Rect.Contains(t.Point)))
+                    && !nodes.Skip(t.Order + 1).Any(n => n.Shown && Opaque(n.Element) && n.Rect.Contains(Clamp(t.Point))))
                 .Select(t => ((int)Math.Round(t.Point.X), (int)Math.Round(t.Point.Y), Printable(t.Text)))
                 .OrderBy(t => t.Item2).ThenBy(t => t.Item1).ToList();
             foreach (var alert in alerts)
