@@ -330,6 +330,7 @@ namespace TorqueFinder
 
                     // The response is expected to hold a single AllData object inside "data"; an
                     // empty array makes data[0] throw.
+                    Database.InsertCompressors (data[0].Compressors);
                     Database.InsertBoltSizes (data[0].BoltSizes);
                     Database.InsertBoltTypes (data[0].BoltTypes);
                     Database.InsertBoltThreadPerInch (data[0].BoltThreadPerInches);

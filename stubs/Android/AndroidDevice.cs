@@ -179,10 +179,35 @@ namespace Android.Device
             return new Point(double.Parse(xy[0], CultureInfo.InvariantCulture), double.Parse(xy[1], CultureInfo.InvariantCulture));
         }
 
+        /// <summary>
+        /// Where a person taps the text: its point, or where that is covered, the first point down
+        /// its view at which the touch reaches the view or a parent of it.
+        /// </summary>
         Point? FindText(string text)
         {
             var found = Screen().FirstOrDefault(t => t.Text == text);
-            return found.Text == null ? (Point?)null : new Point(found.X, found.Y);
+            if (found.Text == null)
+                return null;
+            var point = new Point(found.X, found.Y);
+            if (found.Order < 0)
+                return point;
+            var nodes = Walk();
+            var node = nodes[found.Order];
+            foreach (var y in new[] { point.Y }.Concat(Enumerable.Range((int)node.Rect.Top, (int)node.Rect.Height).Select(y => y + 0.5)))
+            {
+                var hit = HitTest(new Point(point.X, y), nodes)?.Element;
+                if (hit == node.Element || (hit != null && IsParent(hit, node.Element)))
+                    return new Point(point.X, y);
+            }
+            return point;
+        }
+
+        static bool IsParent(Element parent, Element element)
+        {
+            for (var e = element.Parent; e != null; e = e.Parent)
+                if (e == parent)
+                    return true;
+            return false;
         }
 
         class Node
@@ -322,7 +347,7 @@ namespace Android.Device
         /// <summary>
         /// The texts on the screen, top to bottom, with an open alert on top.
         /// </summary>
-        List<(int X, int Y, string Text)> Screen()
+        List<(int X, int Y, string Text, int Order)> Screen()
         {
             var nodes = Walk();
             var texts = new List<(Point Point, string Text, int Order)>();
@@ -336,10 +361,10 @@ namespace Android.Device
             }
             var screen = texts.Where(t => (nodes[t.Order].InScroll || OnScreen(t.Point))
                     && !nodes.Skip(t.Order + 1).Any(n => n.Shown && Opaque(n.Element) && n.Rect.Contains(Clamp(t.Point))))
-                .Select(t => ((int)Math.Round(t.Point.X), (int)Math.Round(t.Point.Y), Printable(t.Text)))
+                .Select(t => ((int)Math.Round(t.Point.X), (int)Math.Round(t.Point.Y), Printable(t.Text), t.Order))
                 .OrderBy(t => t.Item2).ThenBy(t => t.Item1).ToList();
             foreach (var alert in alerts)
-                screen.AddRange(AlertTexts(alert).Select(t => ((int)t.Point.X, (int)t.Point.Y, Printable(t.Text))));
+                screen.AddRange(AlertTexts(alert).Select(t => ((int)t.Point.X, (int)t.Point.Y, Printable(t.Text), -1)));
             return screen;
         }
 
