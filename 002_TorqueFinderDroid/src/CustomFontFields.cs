@@ -168,8 +168,8 @@ namespace TorqueFinder.Droid
     }
 
     /// <summary>
-    /// The detector only sees events once HandleTouch and HandleGenericMotion are subscribed to the
-    /// view's Touch and GenericMotion events.
+    /// The detector sees the view's Touch and GenericMotion events, which OnElementChanged
+    /// subscribes, with the listener's sender set to the element.
     /// </summary>
     public class ContactSlidingLabelRenderer : LabelRenderer
     {
@@ -182,6 +182,18 @@ namespace TorqueFinder.Droid
 
             _detector =
                 new Android.Views.GestureDetector(_listener);
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Label> e)
+        {
+            base.OnElementChanged(e);
+
+            _listener.sender = e.NewElement;
+            if (e.OldElement == null)
+            {
+                GenericMotion += HandleGenericMotion;
+                Touch += HandleTouch;
+            }
         }
 
         private void HandleTouch(object sender, Android.Views.View.TouchEventArgs e)
@@ -206,6 +218,18 @@ namespace TorqueFinder.Droid
 
             _detector =
                 new Android.Views.GestureDetector(_listener);
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<BoxView> e)
+        {
+            base.OnElementChanged(e);
+
+            _listener.sender = e.NewElement;
+            if (e.OldElement == null)
+            {
+                GenericMotion += HandleGenericMotion;
+                Touch += HandleTouch;
+            }
         }
 
         private void HandleTouch(object sender, Android.Views.View.TouchEventArgs e)

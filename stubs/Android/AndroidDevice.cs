@@ -213,7 +213,7 @@ namespace Android.Device
         class Node
         {
             public VisualElement Element;
-            public Rectangle Rect;
+            public Rectangle Rect, Clip;
             public bool Visible, Shown, InScroll, InputTransparent;
             public int Order;
             public ListView List;
@@ -228,11 +228,14 @@ namespace Android.Device
         {
             var nodes = new List<Node>();
             if (shownPage != null)
-                Walk(shownPage, 0, 0, true, true, false, false, nodes);
+                Walk(shownPage, 0, 0, true, true, false, false, new Rectangle(-1e6, -1e6, 2e6, 2e6), nodes);
             return nodes;
         }
 
-        void Walk(Element element, double x, double y, bool visible, bool shown, bool inScroll, bool transparent, List<Node> nodes)
+        /// <summary>
+        /// Adds the element and its children; a scroll view clips what it draws to its bounds.
+        /// </summary>
+        void Walk(Element element, double x, double y, bool visible, bool shown, bool inScroll, bool transparent, Rectangle clip, List<Node> nodes)
         {
             var visual = element as VisualElement;
             if (visual == null)
@@ -245,7 +248,7 @@ namespace Android.Device
             {
                 Element = visual,
                 Rect = new Rectangle(x + visual.X + visual.TranslationX, y + visual.Y + visual.TranslationY, visual.Width, visual.Height),
-                Visible = visible, Shown = shown, InScroll = inScroll, InputTransparent = transparent, Order = nodes.Count
+                Visible = visible, Shown = shown, InScroll = inScroll, InputTransparent = transparent, Order = nodes.Count, Clip = clip
             };
             nodes.Add(node);
             double childX = node.Rect.X, childY = node.Rect.Y;
@@ -254,9 +257,11 @@ namespace Android.Device
                 childX -= scroll.ScrollX;
                 childY -= scroll.ScrollY;
                 inScroll = true;
+                clip = Rectangle.Intersect(clip, node.Rect);
             }
             if (visual is ListView list)
             {
+                clip = Rectangle.Intersect(clip, node.Rect);
                 var rowHeight = list.RowHeight > 0 ? list.RowHeight : 44;
                 var templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
                 var count = (list.ItemsSource as IList)?.Count ?? 0;
@@ -268,14 +273,14 @@ namespace Android.Device
                     if (cell.View.Width != list.Width || cell.View.Height != rowHeight)
                         cell.View.Layout(new Rectangle(0, 0, list.Width, rowHeight));
                     var first = nodes.Count;
-                    Walk(cell.View, childX, childY + i * rowHeight, visible, shown, true, transparent, nodes);
+                    Walk(cell.View, childX, childY + i * rowHeight, visible, shown, true, transparent, clip, nodes);
                     nodes[first].List = list;
                     nodes[first].Row = i;
                 }
                 return;
             }
             foreach (var child in ((IElementController)visual).LogicalChildren.ToList())
-                Walk(child, childX, childY, visible, shown, inScroll, transparent, nodes);
+                Walk(child, childX, childY, visible, shown, inScroll, transparent, clip, nodes);
         }
 
         static bool OnScreen(Point p)
@@ -313,6 +318,24 @@ namespace Android.Device
                     return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", " ")), @"\s+", " ").Trim();
             }
             return null;
+        }
+
+        /// <summary>
+        /// The middle of a text as it is drawn in its view: a label's text is aligned in its box.
+        /// </summary>
+        static Point TextPoint(Node node, string text)
+        {
+            if (!(node.Element is Label label))
+                return node.Center;
+            var rect = node.Rect;
+            var width = Math.Min(text.Length * label.FontSize * 0.5, rect.Width);
+            var height = Math.Min(Math.Ceiling(text.Length * label.FontSize * 0.5 / Math.Max(1, rect.Width)) * label.FontSize * 1.2, rect.Height);
+            return new Point(Align(label.HorizontalTextAlignment, rect.X, rect.Width, width), Align(label.VerticalTextAlignment, rect.Y, rect.Height, height));
+        }
+
+        static double Align(TextAlignment alignment, double start, double room, double size)
+        {
+            return alignment == TextAlignment.Start ? start + size / 2 : alignment == TextAlignment.End ? start + room - size / 2 : start + room / 2;
         }
 
         static string Printable(string text)
@@ -355,12 +378,12 @@ namespace Android.Device
             {
                 var text = TextOf(node.Element);
                 if (!string.IsNullOrEmpty(text))
-                    texts.Add((node.Center, text, node.Order));
+                    texts.Add((TextPoint(node, text), text, node.Order));
                 if (node.Element is Label label)
                     texts.AddRange(Spans(label, node.Rect).Select(s => (s.Point, s.Span.Text, node.Order)));
             }
             var screen = texts.Where(t => (nodes[t.Order].InScroll || OnScreen(t.Point))
-                    && !nodes.Skip(t.Order + 1).Any(n => n.Shown && Opaque(n.Element) && n.Rect.Contains(Clamp(t.Point))))
+                    && !nodes.Skip(t.Order + 1).Any(n => n.Shown && Opaque(n.Element) && Rectangle.Intersect(n.Rect, n.Clip).Contains(Clamp(t.Point))))
                 .Select(t => ((int)Math.Round(t.Point.X), (int)Math.Round(t.Point.Y), Printable(t.Text), t.Order))
                 .OrderBy(t => t.Item2).ThenBy(t => t.Item1).ToList();
             foreach (var alert in alerts)

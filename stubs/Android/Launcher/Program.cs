@@ -11,6 +11,7 @@ device.Launch(typeof(TorqueFinder.Droid.SplashActivity).Assembly);
 string line;
 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 {
+    Console.WriteLine("> " + line);
     Console.Write(device.Execute(line));
     Console.Out.Flush();
 }
