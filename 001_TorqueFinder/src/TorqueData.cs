@@ -67,11 +67,10 @@ namespace TorqueFinder
             get
             {
 				if (boltApplications == null) {
-					boltApplications = Database.GetBoltApplications();
+					boltApplications = Database.GetBoltApplications().OrderBy(x => x.BoltUseDescription).ToList();
 				}
-				// Each call returns a new sorted copy, so changes made to the returned list are
-				// never stored in the cache.
-				return boltApplications.OrderBy(x => x.BoltUseDescription).ToList();
+				// The cached list itself is returned, sorted once, so Load's insert is kept.
+				return boltApplications;
             }
         }
 
@@ -278,8 +277,9 @@ namespace TorqueFinder
             // keep it apart from real rows.
             var customApplication = new BoltApplication {BoltUseId = 999999, BoltUseDescription = "ANSI Flange to Cylinder Nozzle", BoltGroupId = 2, IsActive = 1, EngineeringChangeId = 999999}; // fake bolt use for torque recommendation page
 
-            // Each BoltApplications call returns a new sorted copy, so Insert changes only a
-            // temporary list and the cache never gains this entry.
+            // The locations are read again, so the entry is inserted once into the cached,
+            // sorted list, also when Load runs again.
+            boltApplications = null;
             for (int i = 0; i < TorqueData.BoltApplications.Count; i++) {
                 if (string.Compare(customApplication.BoltUseDescription, TorqueData.BoltApplications[i].BoltUseDescription) <= 0) {
                     TorqueData.BoltApplications.Insert(i, customApplication);

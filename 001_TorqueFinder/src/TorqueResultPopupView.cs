@@ -356,7 +356,7 @@ namespace TorqueFinder
 			}
 			while (IsErLinkRequired(noteToProcess));
 			// This appends any text left after the last link as plain black text.
-			if (i != noteToProcess.Length)
+			if (noteToProcess.Length > 0)
 			{
 				str.Spans.Add(new Span()
 				{
