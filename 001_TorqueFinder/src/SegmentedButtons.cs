@@ -67,6 +67,7 @@ namespace TorqueFinder
 
 		public SegmentedButtons (int numButtons, bool radio = false)
 		{
+			isRadio = radio;
 			_buttons = new List<ToggleButton> ();
 			_selectedButtons = new List<ToggleButton> ();
 			bgColor = Color.FromRgb (200, 200, 200); 
@@ -121,18 +122,18 @@ namespace TorqueFinder
 		}
 
 		/// <summary>
-		/// In radio mode the previous selection is cleared first, so clicking the selected button
-		/// again leaves none selected.
+		/// Clicking a pressed button releases it; in radio mode the previous selection is cleared
+		/// before another is pressed, so at most one stays selected.
 		/// </summary>
 		public void SelectButton (ToggleButton b)
 		{
-			if (isRadio && _selectedButtons.Count > 0)
-				DeselectButton (_selectedButtons [0]);
-
 			if (b.isPressed) {
 				DeselectButton (b);
 				return;
 			}
+
+			if (isRadio && _selectedButtons.Count > 0)
+				DeselectButton (_selectedButtons [0]);
 			b.Select ();
 			_selectedButtons.Add (b);
 		}

@@ -185,7 +185,7 @@ namespace Android.Device
         /// </summary>
         Point? FindText(string text)
         {
-            var found = Screen().FirstOrDefault(t => t.Text == text);
+            var found = Screen().FirstOrDefault(t => t.Text.Trim() == text);
             if (found.Text == null)
                 return null;
             var point = new Point(found.X, found.Y);
@@ -315,7 +315,7 @@ namespace Android.Device
                     return string.IsNullOrEmpty(bar.Text) ? bar.Placeholder : bar.Text;
                 case WebView web:
                     var html = (web.Source as HtmlWebViewSource)?.Html ?? "";
-                    return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", " ")), @"\s+", " ").Trim();
+                    return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html, @"<style[\s\S]*?</style>", " "), "<[^>]*>", " ")), @"\s+", " ").Trim();
             }
             return null;
         }

@@ -301,7 +301,9 @@ namespace Xamarin.Forms.Platform.Android
                 lines = Math.Ceiling(lineWidth / widthConstraint);
                 lineWidth = widthConstraint;
             }
-            return new SizeRequest(new Size(lineWidth, lines * fontSize * 1.2 + (view is Button ? 24 : 0)));
+            var size = new Size(lineWidth, lines * fontSize * 1.2 + (view is Button ? 24 : 0));
+            // As on Android, a label may be squeezed to 10 wide, but not below its text's height.
+            return new SizeRequest(size, view is Label ? new Size(Math.Min(10, size.Width), size.Height) : size);
         }
     }
 

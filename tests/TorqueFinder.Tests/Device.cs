@@ -54,6 +54,17 @@ namespace TorqueFinder.Tests
         /// </summary>
         public static readonly string[] Finder = { "tap I Accept", "wait 2000", "tap OK" };
 
+        /// <summary>
+        /// What each "screen" command printed, with the output of the commands before it at [0].
+        /// </summary>
+        public static string[] Screens(string output)
+        {
+            var screens = output.Split("> screen\n");
+            for (int i = 1; i < screens.Length; i++)
+                screens[i] = screens[i].Split("> ")[0];
+            return screens;
+        }
+
         public static string[] After(string[] first, params string[] then)
         {
             var all = new List<string>(first);

@@ -11,7 +11,7 @@ namespace TorqueFinder.Tests
                 "tap Socket Head Cap Screw Gr 8", "tap 3/8\"", "screen", "tap 180,100", "screen",
                 "tap 3/8\"", "swipe 180,100 180,60 1000", "screen", "swipe 180,100 180,400 2000", "screen"));
 
-            var screens = output.Split("> screen");
+            var screens = Device.Screens(output);
             Assert.Contains("] Mineral Oil", screens[1]);
             Assert.DoesNotContain("] Mineral Oil", screens[2]);
             Assert.Contains("] Mineral Oil", screens[3]);
@@ -27,7 +27,7 @@ namespace TorqueFinder.Tests
             Assert.Contains("[analytics] Phone Label Tapped {Phone Number=1 (555)010-0100}\n[open] tel:1 (555)010-0100", output);
             Assert.Contains("[open] mailto:arc@company.example", output);
             Assert.Contains("[open] http://www.company.example/ARC/", output);
-            var screens = output.Split("> screen");
+            var screens = Device.Screens(output);
             Assert.Contains("] parts@company.example", screens[1]);
             Assert.DoesNotContain("] arc@company.example", screens[1]);
             Assert.Contains("] info@company.example", screens[2]);
