@@ -104,7 +104,7 @@ namespace Xamarin.Forms.Platform.Android
                 done.Wait();
             }
             if (error != null)
-                throw error;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
         }
 
         void Run()
