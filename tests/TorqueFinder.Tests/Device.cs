@@ -46,7 +46,15 @@ namespace TorqueFinder.Tests
 
         public static string Run(params string[] commands)
         {
-            return RunIn(NewStorage(), null, commands);
+            var storage = NewStorage();
+            try
+            {
+                return RunIn(storage, null, commands);
+            }
+            finally
+            {
+                Directory.Delete(storage, true);
+            }
         }
 
         /// <summary>
