@@ -411,13 +411,20 @@ namespace Android.Device
                 if (!node.Visible || node.InputTransparent || !node.Rect.Contains(point))
                     continue;
                 var element = node.Element;
-                if ((renderers.TryGetValue(element, out var renderer) && renderer.View.HasTouchListener)
-                    || Taps(element).Any()
+                if (TouchListener(element) != null || Taps(element).Any()
                     || (element is Label label && Spans(label, node.Rect).Any())
                     || element is Xamarin.Forms.Button || element is Switch || node.List != null)
                     return node;
             }
             return null;
+        }
+
+        /// <summary>
+        /// The element's renderer where a Touch listener is subscribed to it, else null.
+        /// </summary>
+        Android.Views.View TouchListener(VisualElement element)
+        {
+            return renderers.TryGetValue(element, out var renderer) && renderer.View.HasTouchListener ? renderer.View : null;
         }
 
         static IEnumerable<TapGestureRecognizer> Taps(VisualElement element)
@@ -443,9 +450,10 @@ namespace Android.Device
             if (node == null)
                 return;
             var element = node.Element;
-            if (renderers.TryGetValue(element, out var renderer) && renderer.View.HasTouchListener)
+            var listener = TouchListener(element);
+            if (listener != null)
             {
-                Touch(renderer.View, node, new[] { point, point }, 50);
+                Touch(listener, node, new[] { point, point }, 50);
                 return;
             }
             var recognizer = Taps(element).FirstOrDefault();
@@ -475,8 +483,9 @@ namespace Android.Device
         {
             var nodes = Walk();
             var node = HitTest(from, nodes);
-            if (node != null && renderers.TryGetValue(node.Element, out var renderer) && renderer.View.HasTouchListener)
-                Touch(renderer.View, node, Enumerable.Range(0, 11).Select(i => new Point(from.X + (to.X - from.X) * i / 10, from.Y + (to.Y - from.Y) * i / 10)).ToArray(), milliseconds);
+            var listener = node == null ? null : TouchListener(node.Element);
+            if (listener != null)
+                Touch(listener, node, Enumerable.Range(0, 11).Select(i => new Point(from.X + (to.X - from.X) * i / 10, from.Y + (to.Y - from.Y) * i / 10)).ToArray(), milliseconds);
         }
 
         /// <summary>
