@@ -39,13 +39,13 @@ namespace TorqueFinder
             string[] mixed = fract.Split(new char[] { '-' });
             int pos = 0;
             double final = 0;
-            // A single character such as "1" counts as a whole number; longer text with no hyphen
-            // is read as a bare fraction.
-            if (mixed.Length > 1 || fract.Length == 1) { 
+            // Text with no slash, such as "1" or "12", counts as a whole number; other text with no
+            // hyphen is read as a bare fraction.
+            if (mixed.Length > 1 || !fract.Contains("/")) { 
                 final += Int32.Parse(mixed[pos++]);
             }
 
-            if (fract.Length > 1) {
+            if (fract.Contains("/")) {
                 string[] fracture = mixed[pos].Split(new char[] { '/' });
                 // Parts without exactly one slash add nothing to the result.
                 if (fracture.Length == 2)

@@ -43,12 +43,12 @@ namespace TorqueFinder
                 Margin = new Thickness(0, 5, 0, 0)
             };
 
-            // Header height falls back to 50 when there is no bottom safe area; when there is one,
-            // the same inset is also used as bottom padding.
+            // Header height is 50, plus the bottom safe area when there is one; that inset is also
+            // the bottom padding, so the title and arrows keep their 50.
             header = new StackLayout
             {
                 Spacing = 0,
-                HeightRequest = (Constants.SAFE_AREA_BOTTOM > 0) ? Constants.SAFE_AREA_BOTTOM : 50,
+                HeightRequest = (Constants.SAFE_AREA_BOTTOM > 0) ? Constants.SAFE_AREA_BOTTOM + 50 : 50,
                 BackgroundColor = Color.FromHex("f0f0f2"),
                 Orientation = StackOrientation.Horizontal,
                 Padding = new Thickness(0, 0, 0, Constants.SAFE_AREA_BOTTOM),
@@ -105,7 +105,7 @@ namespace TorqueFinder
             webview.Source = new HtmlWebViewSource
             {
                 Html = $@"
-                <header>
+                <head>
                     <meta name='viewport' content='width=device-width, initial-scale=1.0, maximum-scale=1.0, minimum-scale=1.0, user-scalable=yes'>
                         <style>
                             ol{{
@@ -137,11 +137,11 @@ namespace TorqueFinder
                             tr:nth-child(even) {{
                                 background: #e0e0e0
                             }}
-                            tr:nth - child(odd) {{
+                            tr:nth-child(odd) {{
                                 background: #FFF
                             }}
                         </style>
-                </ header >
+                </head>
                 <body>{htmlContent}</body>"
             };
         }

@@ -195,12 +195,13 @@ namespace TorqueFinder
 		}
 		/// <summary>
 		/// Re-reads the safe-area inset when the screen appears and reapplies it to the bar's
-		/// height and padding.
+		/// height, padding and layout bounds.
 		/// </summary>
 		public void OnAppearing(){
-			int iosSafeAreaBottom = Constants.SAFE_AREA_BOTTOM;
+			int iosSafeAreaBottom = (int)DependencyService.Get<IInfoService>().SAFE_AREA_BOTTOM;
 			buttonsLayout.HeightRequest = 2.5 * Device.GetNamedSize (NamedSize.Medium, typeof(Label)) + iosSafeAreaBottom;
 			buttonsLayout.Padding = new Thickness(0,0,0,iosSafeAreaBottom);
+			AbsoluteLayout.SetLayoutBounds (buttonsLayout, new Rectangle(0,isIOS ? 1 : 0,1, buttonsLayout.HeightRequest));
 		}
 
 		/// <summary>

@@ -245,25 +245,28 @@ namespace TorqueFinder
                     client.Timeout = TimeSpan.FromSeconds(15);
                     try {
                         await LoadFromServer(client);
-                        // The timestamp and appOpenDate are updated only on a full sync; the "No
-                        // Update Needed" path updates the timestamp inside LoadFromServer and then
-                        // lands in the catch.
+                        // The timestamp and appOpenDate are updated on a full sync and on a "No
+                        // Update Needed" reply alike.
                         Database.UpdateTimestamp();
                         appOpenDate = DateTime.Now;
                         isSuccessful = true;
 
                     } catch (Exception ex) {
-                        // A "No Update Needed" reply also reaches here as an exception, so in that
-                        // case Load returns false even though the data is up to date.
                         e = ex;
 
                         //check if the exception is table not created, then clear out the db and try to resync
                         if (e.Message.Contains("no such table")) {
                             // delete the SqliteConnection so we can setup the tables properly
                             TorqueData.Database.database = DependencyService.Get<ISQLite>().ResetConnection();
-                            // The retry runs outside any try block, so a second failure propagates
-                            // out of Load and the rest of Load is skipped.
-                            await LoadFromServer(client);
+                            // A second failure is kept like the first, so the rest of Load still runs.
+                            try {
+                                await LoadFromServer(client);
+                                Database.UpdateTimestamp();
+                                appOpenDate = DateTime.Now;
+                                isSuccessful = true;
+                            } catch (Exception retryEx) {
+                                e = retryEx;
+                            }
                         }
                     } 
                 }
@@ -321,8 +324,8 @@ namespace TorqueFinder
                     if(t.Contains("No Update Needed"))
                     {
                         Database.UpdateTimestamp();
-                        // The exception is used to signal "no new data" and stops the inserts.
-                        throw new Exception("No Update Needed");
+                        // No new data: the inserts are skipped and Load counts the sync as done.
+                        return;
                     }
           
                     //To parse http response to objects of same type

@@ -298,6 +298,7 @@ namespace TorqueFinder
                 database.Execute("ROLLBACK;");
                 if (ex.Message.ToUpper().Contains("NO SUCH TABLE"))
                     throw new Exception(ex.Message);
+                throw new Exception("error inserting into database");
             }
         }
 

@@ -484,7 +484,7 @@ namespace TorqueFinder
             if (translation < 0 && translation > (-1) * torqueResultPopup.showHeight)
             {
                 torqueFinderViewGrid.TranslationY = translation + clearancePopup.header.Height;
-                torqueResultPopup.dropShadow.TranslationY = translation - torqueResultPopup.showHeight + clearancePopup.header.Height;
+                torqueResultPopup.dropShadow.TranslationY = translation + torqueResultPopup.showHeight + clearancePopup.header.Height;
             }
         }
 

@@ -189,10 +189,11 @@ namespace TorqueFinder
 
             // Width is the smaller of the screen width and a cap of 350, both reduced by (number
             // column width − left padding); e.g. font 14 gives 21 − 20 = 1, so the cap is 349.
+            var wrenchAdapterWidth = Math.Min(DependencyService.Get<IInfoService>().DeviceScreenWidth - 
+                    (labelTextSize * 1.5 - mainGrid.Padding.Left),350 - (labelTextSize * 1.5 - mainGrid.Padding.Left));
             mainGrid.Children.Add(new Image(){Source="wrenchAdapter.png",
-                WidthRequest = Math.Min(DependencyService.Get<IInfoService>().DeviceScreenWidth - 
-                    (labelTextSize * 1.5 - mainGrid.Padding.Left),350 - (labelTextSize * 1.5 - mainGrid.Padding.Left)),
-                HeightRequest = WidthRequest * .372, // restricting height here
+                WidthRequest = wrenchAdapterWidth,
+                HeightRequest = wrenchAdapterWidth * .372, // restricting height here
                 Aspect = Aspect.AspectFit},1,17);
 
             mainGrid.Children.Add(new Label_Regular { HorizontalTextAlignment = TextAlignment.Start, FontSize = labelTextSize, 

@@ -43,6 +43,11 @@ namespace TorqueFinder.Tests
                 device.Execute("wait 2000");
                 Assert.Contains("] PQ9\n", device.Execute("screen"));
                 Assert.True(DateTime.Now - TorqueData.appOpenDate < TimeSpan.FromMinutes(1));
+
+                TorqueData.appOpenDate = DateTime.Now.AddDays(-30);
+                foreach (var command in new[] { "tap \\uE6BD", "tap 302,56", "tap Check For Updates", "wait 1500", "resume" })
+                    device.Execute(command);
+                Assert.DoesNotContain("Check For Updated Torques", device.Execute("screen"));
             }
         }
     }
