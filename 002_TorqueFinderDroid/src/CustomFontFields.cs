@@ -32,18 +32,22 @@ namespace TorqueFinder.Droid
             base.OnElementChanged(e);
             var label = (TextView)Control; //the underlying native control
             label.Typeface = MainActivity.semiBoldFont;
+            if (e.OldElement != null)
+                ((Label)e.OldElement).OnRefreshFontFamily -= RefreshFontFamily;
             if (Element != null)
             {
                 Label itemSender = Element as Label;
                 label.SetTextSize(Android.Util.ComplexUnitType.Dip, (float)itemSender.FontSize);
                 // The handler re-applies the semi-bold face whenever the label raises
                 // OnRefreshFontFamily, so a later font change made by shared code does not stick
-                // on this label.
-                itemSender.OnRefreshFontFamily += (sender, ev) =>
-                {
-                    Control.Typeface = MainActivity.semiBoldFont;
-                };
+                // on this label; it is removed when the renderer leaves the label.
+                itemSender.OnRefreshFontFamily += RefreshFontFamily;
             }
+        }
+
+        void RefreshFontFamily(object sender, EventArgs ev)
+        {
+            Control.Typeface = MainActivity.semiBoldFont;
         }
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -319,7 +323,7 @@ namespace TorqueFinder.Droid
 
     /// <summary>
     /// Splash theme shows while the launcher activity starts; it hands off to MainActivity straight
-    /// away.
+    /// away and finishes, so back from the main screen leaves the app.
     /// </summary>
     [Android.App.Activity(Theme = "@style/Theme.Splash", Icon = "@drawable/appIcon", MainLauncher = true, ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize,
         ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
@@ -329,6 +333,7 @@ namespace TorqueFinder.Droid
         {
             base.OnCreate(bundle);
             StartActivity(typeof(MainActivity));
+            Finish();
         }
     }
 }

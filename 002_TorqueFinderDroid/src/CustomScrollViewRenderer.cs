@@ -26,6 +26,13 @@ namespace TorqueFinder.Droid
             e.NewElement.PropertyChanged += OnElementPropertyChanged;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Element != null)
+                Element.PropertyChanged -= OnElementPropertyChanged;
+            base.Dispose(disposing);
+        }
+
         protected void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (ChildCount > 0)

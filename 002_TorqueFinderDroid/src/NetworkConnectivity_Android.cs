@@ -26,8 +26,8 @@ namespace TorqueFinder.Droid
 
             //For WiFi Check
             var networkInfo = cm.GetNetworkInfo(ConnectivityType.Wifi);
-            // GetNetworkInfo returns null on devices with no Wi-Fi, and GetState would then throw.
-            if (networkInfo.GetState() == NetworkInfo.State.Connected)
+            // GetNetworkInfo returns null on devices with no Wi-Fi, which count as not connected.
+            if (networkInfo != null && networkInfo.GetState() == NetworkInfo.State.Connected)
             {
                 return true;
             }

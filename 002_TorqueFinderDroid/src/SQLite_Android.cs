@@ -32,10 +32,11 @@ namespace TorqueFinder.Droid
                 {
                     // Retrieve the resource from raw
                     stream = Xamarin.Forms.Forms.Context.Resources.OpenRawResource(Resource.Raw.BoltTorqueAnalysis);
-                    // ReadWriteStream closes both streams, so the file is complete before the
-                    // connection below opens it.
-                    FileStream outputStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write);
+                    // The copy is written beside the database and then moved into place, so a copy
+                    // that fails part way leaves no database file and the next start copies again.
+                    FileStream outputStream = new FileStream(path + ".tmp", FileMode.Create, FileAccess.Write);
                     ReadWriteStream(stream, outputStream);
+                    File.Move(path + ".tmp", path);
                     string oldFilePath = Path.Combine(documentsPath, OLD_FILE);
                     string oldFilePath2 = Path.Combine(documentsPath, OLD_FILE2);
 
@@ -61,22 +62,28 @@ namespace TorqueFinder.Droid
         }
 
         /// <summary>
-        /// Copies in 256-byte chunks until Read returns 0, then closes both streams; an empty
-        /// source gives an empty file.
+        /// Copies in 256-byte chunks until Read returns 0, then closes both streams, also when the
+        /// copy fails; an empty source gives an empty file.
         /// </summary>
         private void ReadWriteStream(Stream readStream, Stream writeStream)
         {
             int Length = 256;
             Byte[] buffer = new Byte[Length];
-            int bytesRead = readStream.Read(buffer, 0, Length);
-            // write the required bytes
-            while (bytesRead > 0)
+            try
             {
-                writeStream.Write(buffer, 0, bytesRead);
-                bytesRead = readStream.Read(buffer, 0, Length);
+                int bytesRead = readStream.Read(buffer, 0, Length);
+                // write the required bytes
+                while (bytesRead > 0)
+                {
+                    writeStream.Write(buffer, 0, bytesRead);
+                    bytesRead = readStream.Read(buffer, 0, Length);
+                }
             }
-            readStream.Close();
-            writeStream.Close();
+            finally
+            {
+                readStream.Close();
+                writeStream.Close();
+            }
         }
 
         /// <summary>
@@ -95,12 +102,14 @@ namespace TorqueFinder.Droid
 
                 // Retrieve the resource from raw
                 var resource = Xamarin.Forms.Forms.Context.Resources.OpenRawResource(Resource.Raw.BoltTorqueAnalysis);
-                // OpenOrCreate does not truncate, so if the stored file were longer than the
-                // bundled copy, its extra tail bytes would stay after the copy.
-                var outStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write);
+                // The bundled copy is written whole beside the stored file and then replaces it,
+                // so nothing of the stored file stays after the copy.
+                var outStream = new FileStream(path + ".tmp", FileMode.Create, FileAccess.Write);
 
 
                 ReadWriteStream(resource, outStream);                   
+                File.Delete(path);
+                File.Move(path + ".tmp", path);
                 // Create the connection to the database
                 return new SQLite.SQLiteConnection(path);
             }

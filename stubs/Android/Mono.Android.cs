@@ -267,6 +267,14 @@ namespace Android.App
             Android.Device.AndroidDevice.Current.Start(type);
         }
 
+        /// <summary>
+        /// The device keeps no back stack, only the activity started last, so there is nothing to
+        /// remove.
+        /// </summary>
+        public void Finish()
+        {
+        }
+
         internal void Create()
         {
             OnCreate(null);
@@ -335,6 +343,14 @@ namespace Android.Views
         }
 
         public Android.Content.Context Context { get; private set; }
+
+        /// <summary>
+        /// The device never releases a view; a renderer's override runs only when it is called.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
         public int Id { get; set; }
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
