@@ -33,8 +33,6 @@ namespace TorqueFinder
                 fontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
             }
 
-            var deviceOS = Device.OS;
-
             // Setup ListView
 
             filterBar = new SearchBar

@@ -21,7 +21,7 @@ namespace TorqueFinder
             // the controller.
             TorqueFinderController.cellHeight = parentHeight;
             // Each tile is the page width divided by 2.25, so a little over two tiles fit across.
-            this.WidthRequest = (double)Application.Current.MainPage.Width / 2.25f;
+            this.WidthRequest = Application.Current.MainPage.Width / 2.25f;
 
             var compressorTapGesture = new TapGestureRecognizer();
             compressorTapGesture.Tapped += (sender, e) =>

@@ -216,8 +216,6 @@ namespace TorqueFinder
         private void ExpandInstructions(int position)
         {
             ContentView instructionsView = contents[position];
-            StackLayout headerToMove = headers[position];
-            double height = instructionsView.Height;
 
             instructionsView.IsVisible= true;
 
@@ -233,7 +231,6 @@ namespace TorqueFinder
         private void CollapseInstructions(int position)
         {
             ContentView instructionsView = contents[position];
-            StackLayout headerToMove = headers[position];
 
             instructionsView.IsVisible = false;
 

@@ -320,8 +320,7 @@ namespace TorqueFinder
                     // ConfigureAwait(false) lets the rest of this method continue off the UI
                     // thread, including all the database inserts.
                     var content = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    string t = content.ToString();
-                    if(t.Contains("No Update Needed"))
+                    if(content.Contains("No Update Needed"))
                     {
                         Database.UpdateTimestamp();
                         // No new data: the inserts are skipped and Load counts the sync as done.
@@ -405,8 +404,7 @@ namespace TorqueFinder
                 {
                     Database = new TorqueDatabase();
                 }
-                var datareturned = Database.GetClearanceHtmlByCompressorID(compressorModelId);
-                return datareturned;
+                return Database.GetClearanceHtmlByCompressorID(compressorModelId);
 
             }
             catch (Exception ex)
@@ -461,13 +459,9 @@ namespace TorqueFinder
         private static List<T> convertJson<T>(string jsonString) 
         {
             var jObject = JObject.Parse(jsonString);
-            IList<T> objectList = new List<T> ();
-
             // The JSON must have a top-level "data" array; if the key is missing, GetValue returns
             // null and ToObject throws.
-            List<T> boltTypes = jObject.GetValue("data").ToObject<List<T>> ();
-
-            return boltTypes;
+            return jObject.GetValue("data").ToObject<List<T>> ();
         }
     }
 }

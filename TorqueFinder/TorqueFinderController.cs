@@ -228,8 +228,7 @@ namespace TorqueFinder
 				boltApplicationSelectorView.selectedApplication.Opacity = 1;
 
 				//Get bolt types from list of results for detemrined compressor model and bolt application
-				var filteredResultsByBolt = TorqueData.filteredTorqueResults;
-				filteredResultsByBolt = TorqueData.filteredTorqueResults.Where(x => (x.BoltUseId == selectedBoltApplication.BoltUseId)).ToList();
+				var filteredResultsByBolt = TorqueData.filteredTorqueResults.Where(x => (x.BoltUseId == selectedBoltApplication.BoltUseId)).ToList();
 
 				// Bolts are those with a result for this compressor and location, and types are
 				// those with at least one such bolt, so every type shown has a size to pick.
@@ -465,7 +464,7 @@ namespace TorqueFinder
             // if the rounded result stays strictly between -showHeight and 0, so the grid never
             // passes fully open or fully closed.
             distanceY *= .5f;
-			double showTranslation = (double)(torqueResultPopup.showHeight);
+			double showTranslation = torqueResultPopup.showHeight;
 			double translation = torqueFinderViewGrid.TranslationY - distanceY;
 			translation = Math.Round(translation);
 			if (translation > -showTranslation && translation < 0)
@@ -497,12 +496,12 @@ namespace TorqueFinder
 			{
 				DependencyService.Get<IStatusBar>().ShowStatusBar();
 			}
-			double translationLocation = (double)torqueResultPopup.showHeight;
+			double translationLocation = torqueResultPopup.showHeight;
 			// Fraction of the result view still showing, from grid TranslationY (-showHeight when
 			// fully open, 0 when closed). With showHeight 400 and TranslationY -100 this is 0.25,
 			// so the close animation runs 200 * 0.75 = 150 ms; a fully open view gets 0 ms, a
 			// fully closed one 200 ms.
-			double percentOpen = ((double)torqueFinderViewGrid.TranslationY + translationLocation) / (double)translationLocation;
+			double percentOpen = (torqueFinderViewGrid.TranslationY + translationLocation) / translationLocation;
 			
            
 			torqueFinderViewGrid.TranslateTo(0, 0, (uint)(200 * (1 - percentOpen)));

@@ -92,10 +92,6 @@ namespace TorqueFinder
 
             TorqueFinderController.torqueFinderViewGrid = this.mainViewGrid;
 
-            // This value is fetched but not used in the constructor; the real layout rectangles
-            // are set in OnSizeAllocated.
-            var deviceHeight = DependencyService.Get<IInfoService>().DeviceScreenHeight;
-
             absLayout = new AbsoluteLayout();
             TorqueFinderController.torqueFinderViewLayout = this.absLayout;
 

@@ -208,7 +208,6 @@ namespace TorqueFinder
             combinedLayout.Children.Add (mainGrid);
 
             this.Content = combinedLayout;
-            var height = this.Content.HeightRequest;
         }
     }
 
