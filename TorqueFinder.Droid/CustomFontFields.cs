@@ -30,7 +30,7 @@ namespace TorqueFinder.Droid
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Label> e)
         {
             base.OnElementChanged(e);
-            var label = (TextView)Control; //the underlying native control
+            var label = Control; //the underlying native control
             label.Typeface = MainActivity.semiBoldFont;
             if (e.OldElement != null)
                 ((Label)e.OldElement).OnRefreshFontFamily -= RefreshFontFamily;
@@ -68,7 +68,7 @@ namespace TorqueFinder.Droid
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Button> e)
         {
             base.OnElementChanged(e);
-            var btn = (Android.Widget.Button)Control; //the underlying native control
+            var btn = Control; //the underlying native control
             var typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "SourceSansPro-Regular.otf");
             btn.Typeface = typeface; // Simple assignment to the typeface object
         }
@@ -88,7 +88,7 @@ namespace TorqueFinder.Droid
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Label> e)
         {
             base.OnElementChanged(e);
-            var label = (TextView)Control; //the underlying native control
+            var label = Control; //the underlying native control
             var typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Evtalin-Icons.ttf");
 
             label.Typeface = typeface;
@@ -252,7 +252,7 @@ namespace TorqueFinder.Droid
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Label> e)
         {
             base.OnElementChanged(e);
-            var label = (TextView)Control; //the underlying native control
+            var label = Control; //the underlying native control
             var regular = MainActivity.regularFont;
             label.Typeface = regular;
             var fieldSender = Element as Label_Regular;
@@ -298,7 +298,7 @@ namespace TorqueFinder.Droid
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Label> e)
         {
             base.OnElementChanged(e);
-            var label = (TextView)Control; //the underlying native control
+            var label = Control; //the underlying native control
             var black = MainActivity.blackFont;
             label.Typeface = black;
             var fieldSender = Element as Label_Black;
@@ -314,7 +314,7 @@ namespace TorqueFinder.Droid
             
             // Padding is cleared so the 28 dp icon glyph is not clipped inside the button.
             Control.SetPadding(0, 0, 0, 0);
-            var btn = (Android.Widget.Button)Control; //the underlying native control
+            var btn = Control; //the underlying native control
             var typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Evtalin-Icons.ttf");
             btn.Typeface = typeface;
             btn.SetTextSize(Android.Util.ComplexUnitType.Dip, 28);

@@ -94,11 +94,9 @@ namespace TorqueFinder.Droid
         {
             try
             {
-                var embeddedFileName = FILE_NAME;
-
                 // Get the folder to store the database in.
                 var documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-                var path = System.IO.Path.Combine(documentsPath, embeddedFileName);
+                var path = System.IO.Path.Combine(documentsPath, FILE_NAME);
 
                 // Retrieve the resource from raw
                 var resource = Xamarin.Forms.Forms.Context.Resources.OpenRawResource(Resource.Raw.BoltTorqueAnalysis);

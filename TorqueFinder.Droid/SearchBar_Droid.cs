@@ -13,7 +13,7 @@ namespace TorqueFinder.Droid
         {
             base.OnElementChanged(e);
 
-            var view = Control as Android.Widget.SearchView;
+            var view = Control;
 
             // The internal EditText is looked up by the platform id; if it is not found, styling
             // is skipped.
