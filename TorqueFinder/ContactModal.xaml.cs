@@ -186,7 +186,7 @@ namespace TorqueFinder
 			AbsoluteLayout.SetLayoutFlags (aboutTab, AbsoluteLayoutFlags.XProportional | AbsoluteLayoutFlags.SizeProportional);
 
 			if (Device.OS == TargetPlatform.iOS) {
-				var frostBox = new BoxView{BackgroundColor = isIOS ? Color.FromHex("f0f0f2") : Color.FromHex("f0f0f2")};
+				var frostBox = new BoxView{BackgroundColor = Color.FromHex("f0f0f2")};
 				modalLayout.Children.Add (frostBox, new Rectangle(0,0,1,1), AbsoluteLayoutFlags.None);
 				AbsoluteLayout.SetLayoutFlags (frostBox, AbsoluteLayoutFlags.WidthProportional);
 			}

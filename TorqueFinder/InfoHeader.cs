@@ -35,7 +35,7 @@ namespace TorqueFinder
 
             StackLayout backStack = new StackLayout
             {
-                Padding = new Thickness(Device.OS == TargetPlatform.Android ? 10 : 10, 5, 20, 15),
+                Padding = new Thickness(10, 5, 20, 15),
                 Children = { backButton }
             };
 

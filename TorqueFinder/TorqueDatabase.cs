@@ -24,10 +24,10 @@ namespace TorqueFinder
 
 			List<MeasurementConversion> queryResults = database.Query<MeasurementConversion>(rowString);
 
-			// Zero or several matches both return ~0, which is -1; callers must treat a negative
+			// Zero or several matches both return -1; callers must treat a negative
 			// result as not found.
 			if (queryResults.Count != 1)
-				return ~0;
+				return -1;
 
 			return queryResults[0].MeasurementConversionValue;
 		}

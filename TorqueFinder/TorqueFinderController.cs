@@ -658,7 +658,7 @@ namespace TorqueFinder
 				// Locations in BoltGroupId 1 show only with the frame switch on, group 2 only with
 				// the cylinder switch on; any other group id is always hidden, including the
 				// 999999 entry unless it carries group 1 or 2.
-				return ((x.BoltGroupId == 1 && frameFilter) || (x.BoltGroupId == 2 && cylinderFilter)) ? true : false;
+				return (x.BoltGroupId == 1 && frameFilter) || (x.BoltGroupId == 2 && cylinderFilter);
 			}).ToList();
 
 			boltApplicationPopup.applicationsList.ItemsSource = TorqueData.filteredApplications;

@@ -141,7 +141,7 @@ namespace TorqueFinder
 				ShowTorqueAndTurn();
 
 				// Populate torque and turn
-				torqueAndTurn2.Text = torqueAndTurn1.Text = torqueAndTurn1.Text = TorqueData.TorqueModifiers.Find(x => x.TorqueModifierId == torqeResult.TorqueModifierId).TorqueModifierDescription ?? "";
+				torqueAndTurn2.Text = torqueAndTurn1.Text = TorqueData.TorqueModifiers.Find(x => x.TorqueModifierId == torqeResult.TorqueModifierId).TorqueModifierDescription ?? "";
 
 				// Remove + from torque and turn label
 				torqueAndTurn1.Text = torqueAndTurn2.Text = torqueAndTurn1.Text.Substring(1);
