@@ -63,7 +63,7 @@ namespace TorqueFinder.Droid
         }
     }
 
-    public class CustomFontDrawer_Droid : ButtonRenderer
+    public class CustomFontButton_Droid : ButtonRenderer
     {
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Button> e)
         {
@@ -117,10 +117,10 @@ namespace TorqueFinder.Droid
             }
             else if(sender.GetType() == typeof(PhoneLabel))
             {
-                var Sender = sender as Label;
+                var label = sender as Label;
                 // Dials only the last 14 characters of the label text, so any prefix before the
                 // number is dropped; text shorter than 14 characters throws.
-                Device.OpenUri(new Uri("tel:" + Sender.Text.Substring(Sender.Text.Length - 14)));
+                Device.OpenUri(new Uri("tel:" + label.Text.Substring(label.Text.Length - 14)));
             }
             return base.OnFling(e1, e2, velocityX, velocityY);
         }
@@ -131,40 +131,40 @@ namespace TorqueFinder.Droid
         /// </summary>
         public override bool OnSingleTapConfirmed(Android.Views.MotionEvent e)
         {
-            var Sender = sender as Label;
+            var label = sender as Label;
             if (sender.GetType() == typeof(PhoneLabel))
             {
                 string eventName = "Phone Label Tapped";
                 Dictionary<string, string> eventProperties = new Dictionary<string, string>
                 {
-                    { "Phone Number",  Sender.Text },
+                    { "Phone Number",  label.Text },
                 };
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent(eventName, eventProperties);
 
-                Device.OpenUri(new Uri("tel:" + Sender.Text));
+                Device.OpenUri(new Uri("tel:" + label.Text));
             }
             else if (sender.GetType() == typeof(EmailLabel))
             {
                 string eventName = "Email Label Tapped";
                 Dictionary<string, string> eventProperties = new Dictionary<string, string>
                 {
-                    { "Email Address",  Sender.Text },
+                    { "Email Address",  label.Text },
                 };
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent(eventName, eventProperties);
 
-                Device.OpenUri(new Uri("mailto:" + Sender.Text));
+                Device.OpenUri(new Uri("mailto:" + label.Text));
             }
             else if(sender.GetType() == typeof(WebsiteLabel))
             {
                 string eventName = "Website Label Tapped";
                 Dictionary<string, string> eventProperties = new Dictionary<string, string>
                 {
-                    { "URL",  Sender.Text },
+                    { "URL",  label.Text },
                 };
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent(eventName, eventProperties);
 
                 // A null website text becomes an empty string before the Uri is built.
-                Device.OpenUri(new Uri(Sender.Text ?? ""));
+                Device.OpenUri(new Uri(label.Text ?? ""));
             }
 
             return base.OnSingleTapConfirmed(e);

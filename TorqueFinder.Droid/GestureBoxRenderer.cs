@@ -46,13 +46,13 @@ namespace TorqueFinder.Droid
         {
             if (e.Event.Action == Android.Views.MotionEventActions.Up)
             {
-                Grid t = TorqueFinderController.torqueFinderViewGrid;
+                Grid grid = TorqueFinderController.torqueFinderViewGrid;
                 double height = TorqueFinderController.torqueResultPopup.showHeight;
 
                 // On release, if the grid's top plus its translation is below minus half the show
                 // height, the panel snaps open; otherwise it closes. For example, with a show
                 // height of 400, a top at -150 closes and a top at -250 snaps.
-                if (t.Y + t.TranslationY >= -height/2)
+                if (grid.Y + grid.TranslationY >= -height/2)
                 {
                     if (!TorqueFinderController.closeTriggered) 
                         TorqueFinderController.CloseTorqueResult();

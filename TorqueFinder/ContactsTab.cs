@@ -107,19 +107,19 @@ namespace TorqueFinder
         /// <summary>
         /// Tapping the already selected tab does nothing, so content never switches to itself.
         /// </summary>
-        private void TabSelected(object t)
+        private void TabSelected(object tab)
         {
 
-            Label tpressed = (Label)t;
+            Label pressedTab = (Label)tab;
 
-            if (selectedTab != tpressed)
+            if (selectedTab != pressedTab)
             {
                 // Indexes are read before selectedTab is replaced, giving the old and new
                 // positions.
-                this.departments.SwitchDepartments(this.tabs.IndexOf(selectedTab), this.tabs.IndexOf(tpressed));
+                this.departments.SwitchDepartments(this.tabs.IndexOf(selectedTab), this.tabs.IndexOf(pressedTab));
 
                 this.selectedTab.TextColor = Color.Black;
-                this.selectedTab = tpressed;
+                this.selectedTab = pressedTab;
                 this.selectedTab.TextColor = Color.FromRgb(0, 106, 204);
             }
         }

@@ -183,12 +183,12 @@ namespace TorqueFinder
         /// </summary>
         private void OnHeaderTapped(int position)
         {
-            string e = "Help Content Tapped";
+            string eventName = "Help Content Tapped";
             var pairs = new Dictionary<string, string>();
             // Logs the header's first child as its name, so each header's title Label must stay at
             // index 0 or the cast gives null and .Text throws.
             pairs.Add("Content Header", ((headers[position].Children[0]) as Label).Text);
-            Analytics.TrackEvent(e, pairs);
+            Analytics.TrackEvent(eventName, pairs);
 
             if (isExpanded[position] == false)
             {

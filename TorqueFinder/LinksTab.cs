@@ -31,7 +31,7 @@ namespace TorqueFinder
                 WidthRequest = fontsize*4,
             };
 
-            StackLayout URlsLayout1 = new StackLayout
+            StackLayout manualsLayout = new StackLayout
             {
                 Children = {
                     manuals,
@@ -65,19 +65,19 @@ namespace TorqueFinder
                     });
             };
 
-            URlsLayout1.GestureRecognizers.Add(tapGestureRecognizer);
+            manualsLayout.GestureRecognizers.Add(tapGestureRecognizer);
 
-            Image ERef = new Image
+            Image references = new Image
             {
                 Source = ImageSource.FromFile("engineeringReferences.png"),
                 Aspect = Aspect.AspectFit,
                 HeightRequest = fontsize*4
             };
 
-            StackLayout URlsLayout2 = new StackLayout
+            StackLayout referencesLayout = new StackLayout
             {
                 Children = {
-                    ERef,
+                    references,
                     new Label
                     {
                         Text = "  Engineering References",
@@ -103,7 +103,7 @@ namespace TorqueFinder
                     });
             };
 
-            URlsLayout2.GestureRecognizers.Add(tapGestureRecognizer2);
+            referencesLayout.GestureRecognizers.Add(tapGestureRecognizer2);
 
             Image tech = new Image
             {
@@ -112,7 +112,7 @@ namespace TorqueFinder
                 HeightRequest = fontsize*4
             };
 
-            StackLayout URlsLayout3 = new StackLayout
+            StackLayout bulletinsLayout = new StackLayout
             {
                 Children = {
                     tech,
@@ -143,23 +143,23 @@ namespace TorqueFinder
                     });
             };
 
-            URlsLayout3.GestureRecognizers.Add(tapGestureRecognizer3);
+            bulletinsLayout.GestureRecognizers.Add(tapGestureRecognizer3);
             // Rows are shown in this order: manuals, bulletins, then references, not in the order
             // they are built.
-            StackLayout Urls = new StackLayout
+            StackLayout linksLayout = new StackLayout
             {
                 VerticalOptions = LayoutOptions.Center,
                 Spacing = 20,
                 Padding = new Thickness(25),
                 HorizontalOptions = LayoutOptions.Center,
 				Children = {
-					URlsLayout1,
-					URlsLayout3,
-                    URlsLayout2,
+					manualsLayout,
+					bulletinsLayout,
+                    referencesLayout,
                 }
             };
 
-            Content = Urls;
+            Content = linksLayout;
         }
     }
 }

@@ -119,7 +119,7 @@ namespace TorqueFinder
         }
 
         /// <summary>
-        /// Compressors has a private setter so that SeperateCompressorModels can replace the
+        /// Compressors has a private setter so that SeparateCompressorModels can replace the
         /// database rows with the split, per-model list.
         /// </summary>
         public static List<Compressor> Compressors
@@ -274,7 +274,7 @@ namespace TorqueFinder
        
             // Runs whether or not the sync worked, so the compressor list is always built from
             // whatever the database holds.
-            SeperateCompressorModels();
+            SeparateCompressorModels();
 
             // A synthetic application row, inserted only into the in-memory list; ids of 999999
             // keep it apart from real rows.
@@ -366,7 +366,7 @@ namespace TorqueFinder
 
         }
 
-        private static void SeperateCompressorModels()
+        private static void SeparateCompressorModels()
         {
             var newList = new List<Compressor>();
             foreach (var compressor in Database.GetCompressors())

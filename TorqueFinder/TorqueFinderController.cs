@@ -433,11 +433,11 @@ namespace TorqueFinder
 			properties.Add("Fastener Size", TorqueData.BoltSizes.Find(x => (x.BoltSizeId == selectedBolt.BoltSizeId)).BoltSizeDescription);
 			Microsoft.AppCenter.Analytics.Analytics.TrackEvent(eventTitle, properties);
 
-			Dictionary<string, string> compressor = new Dictionary<string, string>();
-			compressor.Add("Fastener Location", selectedBoltApplication.BoltUseDescription);
+			Dictionary<string, string> compressorProperties = new Dictionary<string, string>();
+			compressorProperties.Add("Fastener Location", selectedBoltApplication.BoltUseDescription);
 			// A second event named after the compressor model, so location counts can be grouped
 			// by model.
-			Microsoft.AppCenter.Analytics.Analytics.TrackEvent(selectedCompressor.CompressorModelDescription, compressor);
+			Microsoft.AppCenter.Analytics.Analytics.TrackEvent(selectedCompressor.CompressorModelDescription, compressorProperties);
             closeTriggered = false;
             if (Device.RuntimePlatform == Device.iOS)
             {

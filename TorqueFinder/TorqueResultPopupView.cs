@@ -6,7 +6,7 @@ namespace TorqueFinder
 	public class TorqueResultPopupView : ContentView
 	{
 		//variables
-		public TorqueResult torqeResult;
+		public TorqueResult torqueResult;
 		Label usValue;
 		Label metricValue;
 		Label lubricant;
@@ -58,7 +58,7 @@ namespace TorqueFinder
 		/// </summary>
 		public void ClearTorqueResult()
 		{
-			torqeResult = null;
+			torqueResult = null;
 			usValue.Text = "";
 			metricValue.Text = "";
 			lubricant.Text = "";
@@ -92,7 +92,7 @@ namespace TorqueFinder
 			HideTorqueAndTurn();
 
 			// Set the torqueResult variable
-			torqeResult = result;
+			torqueResult = result;
 
 			// Populate our labels based on the query on the database
 			usValue.Text = result.TorqueResultValue.ToString() ?? "";
@@ -100,7 +100,7 @@ namespace TorqueFinder
 			// and negative conversions all show "N/A".
 			metricValue.Text = metricConversion > 0 ? metricConversion.ToString() ?? "" : "N/A";
 			lubricant.Text = TorqueData.Lubrications.Find(x => x.LubricationId == result.LubricationId).LubricationDescription;
-			measurementUnit.Text = TorqueData.MeasurementUnits.Find(x => x.MeasurementUnitId == torqeResult.MeasurementUnitId).MeasurementUnitDescription;
+			measurementUnit.Text = TorqueData.MeasurementUnits.Find(x => x.MeasurementUnitId == torqueResult.MeasurementUnitId).MeasurementUnitDescription;
 
 
 			// Set our torque modifiers to be not visible
@@ -141,7 +141,7 @@ namespace TorqueFinder
 				ShowTorqueAndTurn();
 
 				// Populate torque and turn
-				torqueAndTurn2.Text = torqueAndTurn1.Text = TorqueData.TorqueModifiers.Find(x => x.TorqueModifierId == torqeResult.TorqueModifierId).TorqueModifierDescription ?? "";
+				torqueAndTurn2.Text = torqueAndTurn1.Text = TorqueData.TorqueModifiers.Find(x => x.TorqueModifierId == torqueResult.TorqueModifierId).TorqueModifierDescription ?? "";
 
 				// Remove + from torque and turn label
 				torqueAndTurn1.Text = torqueAndTurn2.Text = torqueAndTurn1.Text.Substring(1);
@@ -163,10 +163,10 @@ namespace TorqueFinder
 					specialModifierLinkStack.IsVisible = true;
 					// The reference runs from "ER-" to the next space or the end of the note, e.g.
 					// "See ER-123 for details" gives "ER-123". A trailing period is kept here.
-					int startINdex = notes.Text.IndexOf("ER-");
-					int i = startINdex;
+					int startIndex = notes.Text.IndexOf("ER-");
+					int i = startIndex;
 					while (i < notes.Text.Length && notes.Text[i] != ' ') { i++; }
-					erLabel.Text = notes.Text.Substring(startINdex, i - startINdex);
+					erLabel.Text = notes.Text.Substring(startIndex, i - startIndex);
 				}
 				else
 				{
@@ -211,17 +211,17 @@ namespace TorqueFinder
 		public double GetShowHeight()
 		{
 			// This recomputes the height from measured heights, which are only meaningful after
-			// layout. It reads torqeResult, so it must not be called after ClearTorqueResult.
+			// layout. It reads torqueResult, so it must not be called after ClearTorqueResult.
 			double showHeightTemp = usStack.Height + lubricantView.Height;
-			if (torqeResult.NoteId > 0)
+			if (torqueResult.NoteId > 0)
 				showHeightTemp += noteStack.Height + notes.FontSize / 6;
-			if (torqeResult.TorqueResultValue <= 0 || torqeResult.TorqueModifierId <= 0)
+			if (torqueResult.TorqueResultValue <= 0 || torqueResult.TorqueModifierId <= 0)
 			{
 				// Only one of the special modifier and the link stack is visible at a time, and
 				// the visible one sets the top row height.
-				if (torqeResult.TorqueResultValue == 0 && specialModifier.IsVisible)
+				if (torqueResult.TorqueResultValue == 0 && specialModifier.IsVisible)
 					showHeightTemp += specialModifier.Height - usStack.Height;
-				else if (torqeResult.TorqueResultValue == 0 && specialModifierLinkStack.IsVisible)
+				else if (torqueResult.TorqueResultValue == 0 && specialModifierLinkStack.IsVisible)
 					showHeightTemp += specialModifierLinkStack.Height - usStack.Height;
 			}
 
@@ -247,12 +247,12 @@ namespace TorqueFinder
 			// This depends on GenerateLayout's child order. Child 0 is the horizontal stack
 			// [value, "+", torque-and-turn stack], so indexes 1 and 2 are the "+" label and the
 			// turn stack.
-			StackLayout struct1 = (StackLayout)usStack.Children[0];
-			StackLayout struct2 = (StackLayout)metricStack.Children[0];
-			struct1.Children[1].IsVisible = false;
-			struct1.Children[2].IsVisible = false;
-			struct2.Children[1].IsVisible = false;
-			struct2.Children[2].IsVisible = false;
+			StackLayout usValueRow = (StackLayout)usStack.Children[0];
+			StackLayout metricValueRow = (StackLayout)metricStack.Children[0];
+			usValueRow.Children[1].IsVisible = false;
+			usValueRow.Children[2].IsVisible = false;
+			metricValueRow.Children[1].IsVisible = false;
+			metricValueRow.Children[2].IsVisible = false;
 		}
 
 		/// <summary>
@@ -260,12 +260,12 @@ namespace TorqueFinder
 		/// </summary>
 		public void ShowTorqueAndTurn()
 		{
-			StackLayout struct1 = (StackLayout)usStack.Children[0];
-			StackLayout struct2 = (StackLayout)metricStack.Children[0];
-			struct1.Children[1].IsVisible = true;
-			struct1.Children[2].IsVisible = true;
-			struct2.Children[1].IsVisible = true;
-			struct2.Children[2].IsVisible = true;
+			StackLayout usValueRow = (StackLayout)usStack.Children[0];
+			StackLayout metricValueRow = (StackLayout)metricStack.Children[0];
+			usValueRow.Children[1].IsVisible = true;
+			usValueRow.Children[2].IsVisible = true;
+			metricValueRow.Children[1].IsVisible = true;
+			metricValueRow.Children[2].IsVisible = true;
 		}
 
 		/// <summary>
